@@ -297,13 +297,14 @@ public class Ch40Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Respawn grants 333 health on top of the current value without clamping to maxHealth, and the
-    /// health UI is not refreshed here.
+    /// Respawn grants 333 health on top of the current value and refreshes the health UI, which
+    /// clamps it to maxHealth.
     /// </summary>
     public IEnumerator RespawnCharacter()
     {
         isRespawning = true; // Respawn ��lemi ba�lad�
         currentHealth += 333;
+        UpdateHealthUI();
 
         // Waiting one frame means the canvas hide and teleport happen after the click that started
         // this.
@@ -613,8 +614,8 @@ public class Ch40Controller : MonoBehaviour
             currentHealth = Mathf.Clamp(currentHealth, 0, maxHealth);
             if (healthText != null)
             {
-                // The readout shows maximum first, then current.
-                healthText.text = $"Health: {maxHealth:F1} / {currentHealth:F0}";
+                // The readout shows current first, then maximum.
+                healthText.text = $"Health: {currentHealth:F0} / {maxHealth:F1}";
             }
         }
         else

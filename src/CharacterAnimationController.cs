@@ -19,8 +19,7 @@ public class CharacterAnimationController : MonoBehaviour
         Debug.Log("IdleThenDanceRoutine başladı");
         yield return new WaitForSeconds(4f);
 
-        // isSelected is only checked once per full 10-second cycle, so the loop can set IsDance
-        // true once more after selection.
+        // isSelected is only checked once per full 10-second cycle, at the loop's head.
         while (!isSelected)
         {
             Debug.Log("Dans başlıyor");
@@ -30,7 +29,6 @@ public class CharacterAnimationController : MonoBehaviour
             _animator.SetBool("IsDance", false);
             _animator.SetBool("BattleIdle", true);
             yield return new WaitForSeconds(4f);
-            _animator.SetBool("IsDance", true);
         }
         Debug.Log("isSelected true oldu, coroutine bitti");
     }

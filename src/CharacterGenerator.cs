@@ -167,11 +167,11 @@ public class CharacterGenerator : MonoBehaviour
         UpdateLegSize(leftLeg, leftFoot, legSizeX, legSizeY, legSizeZ, footX, footY, footZ);
         UpdateLegSize(rightLeg, rightFoot, legSizeX, legSizeY, legSizeZ, footX, footY, footZ);
 
-        // Neck scale (neckSize) is never applied in this class; only its Y position is.
         UpdateSpineSize(spine, spineBellySize);
         UpdateLimbSize(leftArm, leftHand, armSizeX, armSizeY, armSizeZ, handX, handY, handZ);
         UpdateLimbSize(rightArm, rightHand, armSizeX, armSizeY, armSizeZ, handX, handY, handZ);
         UpdateSpineSize(head, headSize);
+        UpdateSpineSize(neck, neckSize);
         UpdateNeckYPosition(neck, neckY);
     }
 

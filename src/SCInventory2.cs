@@ -203,6 +203,10 @@ public class SCInventory2 : ScriptableObject
             if (clickedSlot.item.itemName == "DataGem")
             {
             }
+            if (Ch40Controller.Instance != null)
+            {
+                Ch40Controller.Instance.OnItemClicked(clickedSlot.item);
+            }
         }
     }
 }

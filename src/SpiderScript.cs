@@ -213,6 +213,22 @@ public class SpiderScript : MonoBehaviour
         Destroy(damageIndicator, indicatorScript.lifetime); // Indicator'ın yok olma süresi
     }
 
+    public void TakeDamage(float damage)
+    {
+        if (isDeadSpider) return;
+
+        currentSpiderCan -= damage;
+        CreateDamageIndicator(transform.position, damage);
+
+        if (currentSpiderCan <= 0)
+        {
+            isDeadSpider = true;
+            animator.SetBool(deadHash, true);
+            agent.isStopped = true;
+            StartCoroutine(DieAndReturnToPool());
+        }
+    }
+
     private IEnumerator DieAndReturnToPool()
     {
         // The one-second wait lets the death animation play before the spider is deactivated.
@@ -227,6 +243,7 @@ public class SpiderScript : MonoBehaviour
     private void ResetSpiderValues()
     {
         currentSpiderCan = maxSpiderCan;
+        isDeadSpider = false;
         animator.SetBool(walkHash, false);
         animator.SetBool(attackHash, false);
         animator.SetBool(deadHash, false);

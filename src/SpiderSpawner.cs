@@ -78,6 +78,7 @@ public class SpiderSpawner : MonoBehaviour
         {
             Vector3 spawnPosition = GetRandomSpawnPosition();
             GameObject spider = spiderPool.GetSpider(spawnPosition);
+            spider.GetComponent<SpiderScript>().spiderSpawner = this;
             spiders.Add(spider);
         }
     }
@@ -86,9 +87,9 @@ public class SpiderSpawner : MonoBehaviour
     Vector3 GetRandomSpawnPosition()
     {
         Vector3 randomPosition = Random.insideUnitSphere * spawnRadius; // Rastgele bir pozisyon
-        // Y is set to the spawner's height before the offset is added, so the final y becomes
-        // twice the spawner's y plus zero. Positions are not snapped to the NavMesh.
-        randomPosition.y = transform.position.y; // Örümcek yerden spawn edilsin (Y eksenini sabitle)
+        // Y is zeroed before the offset is added, so spiders appear at the spawner's height.
+        // Positions are not snapped to the NavMesh.
+        randomPosition.y = 0f; // Örümcek yerden spawn edilsin (Y eksenini sabitle)
         randomPosition += transform.position; // Spawner'ın pozisyonuna göre ayarlama
 
         return randomPosition;

@@ -166,7 +166,7 @@ public static class Program
 
     static void Show(GameObject go)
     {
-        Console.WriteLine($"{go.name}: {(go.activeInHierarchy ? "active" : go.activeSelf ? "inactive (a parent is)" : "inactive")}, position {go.transform.position}, rotation {go.transform.eulerAngles}, scale {go.transform.localScale}");
+        Console.WriteLine($"{go.name}: {(go.activeInHierarchy ? "active" : go.activeSelf ? "inactive (a parent is)" : "inactive")}, position {go.transform.position}, rotation {go.transform.rotation.eulerAngles}, scale {go.transform.localScale}");
         foreach (Component c in go.transform.GetComponents<Component>().Where(x => !(x is Transform)))
         {
             Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));

@@ -12,15 +12,11 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)Host.time;
     }
 
     public enum KeyCode
     {
-        None, Space, Return, Escape, Tab,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        LeftShift, LeftControl
+        None, Space, Alpha1, I, W
     }
 
     public static class Input
@@ -171,7 +167,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         public int value;
-        public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
         public override string ToString() => value.ToString();
     }
@@ -192,7 +187,7 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static void Label(string text) => Host.gui.Add(text);
+        public static void Label(string text) => Host.Gui.Add(text);
     }
 }
 

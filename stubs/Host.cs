@@ -32,7 +32,6 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> starts = new List<MonoBehaviour>();
         static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
-        internal static List<string> gui => Gui;
         internal static string pendingScene, activeScene = "";
         internal static (string scene, AsyncOperation op)? pendingAsync;
         internal static double time, realTime;
@@ -97,7 +96,7 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.destroyed && !go.IsPrefab) Activate(go);
         }
 
-        /// <summary>Runs frames for the given scaled-by-nothing real time, at least one.</summary>
+        /// <summary>Runs frames for that much real time, at least one.</summary>
         public static void Run(float seconds)
         {
             int n = Math.Max(1, (int)Math.Round(seconds / Step));

@@ -25,7 +25,6 @@ namespace UnityEngine
         }
 
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2})");
@@ -64,7 +63,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.N - b.N);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.N);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.N * d);
-        public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.N * d);
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.N / d);
         public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
     }
@@ -72,7 +70,7 @@ namespace UnityEngine
     public struct Quaternion
     {
         public float x, y, z, w;
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
         Quaternion(Num.Quaternion q) : this(q.X, q.Y, q.Z, q.W) { }
         Num.Quaternion N => new Num.Quaternion(x, y, z, w);

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => Host.Clone(original, null, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
@@ -163,7 +162,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -259,7 +257,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentField; set => SetParent(value, true); }
         public Transform root => parentField == null ? this : parentField.root;
-        public int childCount => children.Count;
         Vector3 lossyScale => parentField == null ? localScale : Vector3.Scale(parentField.lossyScale, localScale);
 
         public Vector3 position
@@ -273,8 +270,6 @@ namespace UnityEngine
             get => parentField == null ? localRotation : parentField.rotation * localRotation;
             set => localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value;
         }
-
-        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -302,7 +297,6 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         internal IEnumerable<GameObject> Subtree()

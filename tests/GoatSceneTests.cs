@@ -261,8 +261,8 @@ public class GoatSceneTests
     [Fact]
     public void Job14_HatPickupSpins90DegreesASecond()
     {
-        float before = Obj("HatPickup").transform.eulerAngles.y;
+        float before = Obj("HatPickup").transform.rotation.eulerAngles.y;
         Host.Run(1f);
-        Assert.Equal(90f, Obj("HatPickup").transform.eulerAngles.y - before, 1);
+        Assert.Equal(90f, Obj("HatPickup").transform.rotation.eulerAngles.y - before, 1);
     }
 }

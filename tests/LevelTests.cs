@@ -14,7 +14,7 @@ public class LevelTests
     {
         GameObject player = EnterLevel1();
         Assert.Equal("(1.00, 0.00, 0.00)", player.transform.position.ToString());
-        Assert.Equal(180f, player.transform.eulerAngles.y, 3);
+        Assert.Equal(180f, player.transform.rotation.eulerAngles.y, 3);
         Assert.Empty(player.GetComponent<Animator>().parameters);
         Slider slider = Get<Slider>("HealthSlider");
         Assert.Equal(100f, slider.maxValue);

@@ -208,24 +208,24 @@ namespace UnityEngine
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb)
                 {
-                    if (mb.enableSent)
-                    {
-                        mb.enableSent = false;
-                        Call(mb, "OnDisable");
-                    }
+                    Disable(mb);
                     mb.StopAllCoroutines();
                 }
+        }
+
+        /// <summary>OnDisable, once for each OnEnable sent.</summary>
+        static void Disable(MonoBehaviour mb)
+        {
+            if (!mb.enableSent) return;
+            mb.enableSent = false;
+            Call(mb, "OnDisable");
         }
 
         internal static void EnabledChanged(MonoBehaviour mb)
         {
             if (!mb.awoken || Silent(mb.gameObject) || !mb.gameObject.activeInHierarchy) return;
             if (mb.enabled) Activate(mb.gameObject);
-            else if (mb.enableSent)
-            {
-                mb.enableSent = false;
-                Call(mb, "OnDisable");
-            }
+            else Disable(mb);
         }
 
         internal static void QueueDestroy(Object obj, float t)
@@ -258,9 +258,8 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb)
             {
-                if (mb.enableSent) Call(mb, "OnDisable");
+                Disable(mb);
                 if (mb.awoken) Call(mb, "OnDestroy");
-                mb.enableSent = false;
                 mb.StopAllCoroutines();
             }
             c.destroyed = true;

@@ -37,10 +37,8 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Host.Live(false))
-                foreach (Component c in go.components)
-                    if (c is T t) return t;
-            return null;
+            T[] found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
         }
 
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
@@ -115,9 +113,8 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            foreach (GameObject go in Host.Live(false))
-                if (go.tag == tag) return go;
-            return null;
+            GameObject[] found = FindGameObjectsWithTag(tag);
+            return found.Length > 0 ? found[0] : null;
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)

@@ -214,8 +214,8 @@ public class StepByStepTutorial : MonoBehaviour
         while (currentQuestIndex < questElementsText.Length)
         {
             secondQuestText.text = questElementsText[currentQuestIndex];
-            currentQuestIndex++;
             yield return new WaitForSeconds(questDisplayDelay);
+            currentQuestIndex++;
         }
     }
     public void CancelQuestPanelOnClick()

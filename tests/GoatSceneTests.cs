@@ -240,10 +240,9 @@ public class GoatSceneTests
         Assert.Equal("Find the mushroom.", Text("QuestText"));
         Host.Run(4f);
         Assert.Equal("Find the hat.", Text("QuestText"));
-        Click("PreviousQuestButton");
-        Click("PreviousQuestButton");
-        Assert.Equal("Find the mushroom.", Text("QuestText"));
         Click("NextQuestButton");
+        Assert.Equal("Find the ring.", Text("QuestText"));
+        Click("PreviousQuestButton");
         Assert.Equal("Find the hat.", Text("QuestText"));
         Click("CancelQuestButton");
         Assert.False(Obj("QuestPanel").activeSelf);

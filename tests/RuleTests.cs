@@ -213,6 +213,22 @@ public class RuleTests
         Assert.Equal(passes, Text("TutorialText") == "Press Space to jump.");
     }
 
+    [Theory]
+    [InlineData(0f, "Find the hat.", "Find the mushroom.")]
+    [InlineData(12.1f, "Find the ring.", "Find the ring.")]
+    public void QuestButtonsStepFromTheTextOnScreen(float wait, string afterNext, string afterPrevious)
+    {
+        Scenes.Open("GoatScene");
+        Key(KeyCode.W);
+        Mouse(150f, 10f);
+        Key(KeyCode.Space);
+        Host.Run(wait);
+        Click("NextQuestButton");
+        Assert.Equal(afterNext, Text("QuestText"));
+        Click("PreviousQuestButton");
+        Assert.Equal(afterPrevious, Text("QuestText"));
+    }
+
     [Fact]
     public void AudioManagerPlaysOneShotsOnceKeepsTheSameClipAndFades()
     {

@@ -16,6 +16,7 @@ static class Game
     public static T Get<T>(string name) => Obj(name).GetComponent<T>();
     public static string Text(string name) => Get<TextMeshProUGUI>(name)?.text ?? Get<Text>(name).text;
     public static Animator Anim(string name) => Get<Animator>(name);
+    public static Ch40Controller Hero => Ch40Controller.Instance;
     public static void Send(string name, string method, object arg = null) => Obj(name).SendMessage(method, arg);
     public static void Enter(string zone, string other) => Obj(zone).SendMessage("OnTriggerEnter", Get<Collider>(other));
     public static void Click(string name) => Get<Button>(name).onClick.Invoke();
@@ -24,6 +25,12 @@ static class Game
     public static void Key(KeyCode key)
     {
         Host.keysDown.Add(key);
+        Host.Frame();
+    }
+
+    public static void Scroll(float delta)
+    {
+        Host.scroll = delta;
         Host.Frame();
     }
 

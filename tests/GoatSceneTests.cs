@@ -9,14 +9,6 @@ public class GoatSceneTests
 {
     public GoatSceneTests() => Scenes.Open("GoatScene");
 
-    static Ch40Controller Hero => Ch40Controller.Instance;
-
-    static void Scroll(float delta)
-    {
-        Host.scroll = delta;
-        Host.Frame();
-    }
-
     [Fact]
     public void Job01_TimeScaleFollowsTheWheelAndQuitRestoresIt()
     {

@@ -6,8 +6,6 @@ using static Game;
 /// <summary>The rules the jobs rest on, related cases grouped.</summary>
 public class RuleTests
 {
-    static Ch40Controller Hero => Ch40Controller.Instance;
-
     [Theory]
     [InlineData(100f, 907f, true)]
     [InlineData(97f, 910f, false)]
@@ -257,17 +255,9 @@ public class RuleTests
     public void TimeScaleStaysWithinItsBounds()
     {
         Scenes.Open("GoatScene");
-        for (int i = 0; i < 20; i++)
-        {
-            Host.scroll = -1f;
-            Host.Frame();
-        }
+        for (int i = 0; i < 20; i++) Scroll(-1f);
         Assert.InRange(Time.timeScale, 0.09f, 0.2f);
-        for (int i = 0; i < 20; i++)
-        {
-            Host.scroll = 1f;
-            Host.Frame();
-        }
+        for (int i = 0; i < 20; i++) Scroll(1f);
         Assert.InRange(Time.timeScale, 0.999f, 1.001f);
     }
 

@@ -17,6 +17,7 @@ public class AudioManager : MonoBehaviour
     /// this object.
     /// </summary>
     private HashSet<AudioClip> playedOnce = new HashSet<AudioClip>(); // �alinanlar�n kaydedildi�i HashSet
+    private Dictionary<AudioType, Coroutine> fades = new Dictionary<AudioType, Coroutine>(); // one fade per source
 
     void Awake()
     {
@@ -66,7 +67,9 @@ public class AudioManager : MonoBehaviour
         // restarting when a zone is re-entered.
         if (zoneSource.isPlaying && zoneSource.clip != clip)
         {
-            StartCoroutine(FadeOutAndPlay(zoneSource, clip, volume, loop));
+            // A fade still running on this source stops, and the new one goes on from its volume.
+            if (fades.TryGetValue(type, out Coroutine fade)) StopCoroutine(fade);
+            fades[type] = StartCoroutine(FadeOutAndPlay(zoneSource, clip, volume, loop));
         }
         else if (!zoneSource.isPlaying)
         {

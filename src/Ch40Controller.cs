@@ -272,6 +272,7 @@ public class Ch40Controller : MonoBehaviour
             animator.SetBool("Die", true);
             animator.SetTrigger("Die 0");
             isPerformingSwordAttack = false;
+            animator.SetBool("isSwordAttack", false); // the attack animation ends with death
 
 
             if (audioSource != null && deathSound != null)

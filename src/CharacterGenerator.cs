@@ -150,10 +150,11 @@ public class CharacterGenerator : MonoBehaviour
 
         Transform rightLeg = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:RightUpLeg/mixamorig:RightLeg");
         Transform leftLeg = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:LeftUpLeg/mixamorig:LeftLeg");
-        Transform leftFoot = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:LeftUpLeg/mixamorig:LeftLeg/mixamorig:LeftFoot/mixamorig:LeftToeBase");
-        Transform rightFoot = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:RightUpLeg/mixamorig:RightLeg/mixamorig:RightFoot/mixamorig:RightToeBase");
+        Transform leftFoot = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:LeftUpLeg/mixamorig:LeftLeg/mixamorig:LeftFoot");
+        Transform rightFoot = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:RightUpLeg/mixamorig:RightLeg/mixamorig:RightFoot");
 
         Transform spine = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:Spine");
+        Transform spine1 = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1");
         Transform head = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1/mixamorig:Spine2/mixamorig:Neck/mixamorig:Head");
         Transform neck = FindSkeletonPart("Geometry/Body/mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1/mixamorig:Spine2/mixamorig:Neck");
         // As in the vampire rig, the left and right hip names are swapped but both get the same
@@ -164,10 +165,11 @@ public class CharacterGenerator : MonoBehaviour
         UpdateHipSize(hipRight, hipSizeXYZ);
         UpdateHipSize(hipLeft, hipSizeXYZ);
 
-        UpdateLegSize(leftLeg, leftFoot, legSizeX, legSizeY, legSizeZ, footX, footY, footZ);
-        UpdateLegSize(rightLeg, rightFoot, legSizeX, legSizeY, legSizeZ, footX, footY, footZ);
+        UpdateLegSize(leftLeg, leftFoot, legSizeX, legSizeY, legSizeZ, footX / hipSizeXYZ, footY / hipSizeXYZ, footZ / hipSizeXYZ);
+        UpdateLegSize(rightLeg, rightFoot, legSizeX, legSizeY, legSizeZ, footX / hipSizeXYZ, footY / hipSizeXYZ, footZ / hipSizeXYZ);
 
         UpdateSpineSize(spine, spineBellySize);
+        UpdateSpineSize(spine1, 1f / spineBellySize); // chest, arms and head keep their own size
         UpdateLimbSize(leftArm, leftHand, armSizeX, armSizeY, armSizeZ, handX, handY, handZ);
         UpdateLimbSize(rightArm, rightHand, armSizeX, armSizeY, armSizeZ, handX, handY, handZ);
         UpdateSpineSize(head, headSize);

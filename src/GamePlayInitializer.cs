@@ -14,9 +14,13 @@ public class GamePlayInitializer : MonoBehaviour
         if (existingPlayer != null)
         {
             // This branch reads CharacterSelectionData.Instance without a null check, unlike the
-            // branch below.
+            // branch below. An enabled CharacterController could undo the move, so it is off
+            // while the player is placed.
+            CharacterController controller = existingPlayer.GetComponent<CharacterController>();
+            if (controller != null) controller.enabled = false;
             existingPlayer.transform.position = spawnPoint.position + CharacterSelectionData.Instance.selectedCharacterOffset;
             existingPlayer.transform.rotation = Quaternion.Euler(CharacterSelectionData.Instance.selectedCharacterRotation);
+            if (controller != null) controller.enabled = true;
 
             // Animatoru resetle
             Animator anim = existingPlayer.GetComponent<Animator>();
@@ -59,8 +63,9 @@ public class GamePlayInitializer : MonoBehaviour
             // away.
             health.ResetHealth();
             // The handler is added on every bind, so binding the same PlayerHealth twice would
-            // show the panel twice per death.
-            health.OnPlayerDeath += ui.ShowDeathPanel;
+            // show the panel twice per death. A PlayerDeathHandler on the character opens the
+            // panel itself after the death animation.
+            if (character.GetComponent<PlayerDeathHandler>() == null) health.OnPlayerDeath += ui.ShowDeathPanel;
         }
     }
 

@@ -83,7 +83,7 @@ public class ItemPanelController : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        ShowItem(currentIndex); // Panel açıldığında sadece aktif olanı göster
+        Navigate(0); // Panel açıldığında sadece aktif olanı göster
     }
 
     private void DeactivateAllItems()

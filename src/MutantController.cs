@@ -317,7 +317,7 @@ public class MutantController : MonoBehaviour
             indicatorScript.SetDamageText(damage); // Sadece hasar miktarını yazdır
         }
         // The indicator's own lifetime field decides when it is destroyed, so that value is read
-        // from its DamageIndicator component.
-        Destroy(damageIndicator, indicatorScript.lifetime); // Indicator'ın yok olma süresi
+        // from its DamageIndicator component; one without it goes at once.
+        Destroy(damageIndicator, indicatorScript != null ? indicatorScript.lifetime : 0f); // Indicator'ın yok olma süresi
     }
 }

@@ -41,9 +41,9 @@ public class PlayerHealth : MonoBehaviour
                 GameUIManager uiManager = FindObjectOfType<GameUIManager>();
                 if (uiManager != null)
                 {
-                    // If PlayerDeathHandler is also on this object, ShowDeathPanel runs here at
-                    // death and again from its sequence 2.5 seconds later.
-                    OnPlayerDeath += uiManager.ShowDeathPanel;
+                    // A PlayerDeathHandler on this object opens the panel itself, 2.5 seconds
+                    // after death.
+                    if (GetComponent<PlayerDeathHandler>() == null) OnPlayerDeath += uiManager.ShowDeathPanel;
                     uiManager.BindToPlayer(this); // Slider hazırsa burası artık sorunsuz çalışır
                 }
 

@@ -53,6 +53,7 @@ public class SC2InventorySlot : MonoBehaviour
     {
         slotData2 = null;
         itemIcon.sprite = null;
+        itemIcon.enabled = false; // Hide the icon
         itemCountText.text = ""; // Clear the count text as well
     }
 

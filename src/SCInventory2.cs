@@ -113,6 +113,8 @@ public class SCInventory2 : ScriptableObject
     // Belirtilen ürünü belirtilen miktarda kullan
     public bool UseItemSC(Item item, int amount)
     {
+        // Nothing is taken unless the whole amount is there.
+        if (!HasEnoughItems(item, amount)) return false;
         List<SlotData2> slots = FindAllSlotsWithItem(item);
         int remainingAmount = amount;
 
@@ -121,6 +123,7 @@ public class SCInventory2 : ScriptableObject
             if (slot.itemCount >= remainingAmount)
             {
                 slot.itemCount -= remainingAmount;
+                if (slot.itemCount == 0) slot.ClearSlot(); // An emptied slot is cleared
                 UpdateItemCountTextUI(slot); // Her slotun textini güncelle
                 InventoryEventManager.TriggerInventoryUpdate(); // Envanter değiştiğinde tetikle
                 return true;
@@ -128,9 +131,8 @@ public class SCInventory2 : ScriptableObject
             else
             {
                 remainingAmount -= slot.itemCount;
-                // An emptied slot keeps its item with count 0. GetEmptySlot does not treat it as
-                // empty, but it still takes the same item when stacking.
-                slot.itemCount = 0;
+                // An emptied slot is cleared, so GetEmptySlot can hand it out again.
+                slot.ClearSlot();
                 UpdateItemCountTextUI(slot); // Boş slotun textini temizle
             }
         }

@@ -210,7 +210,7 @@ public class SpiderScript : MonoBehaviour
         {
             indicatorScript.SetDamageText(damage); // Sadece hasar miktarını yazdır
         }
-        Destroy(damageIndicator, indicatorScript.lifetime); // Indicator'ın yok olma süresi
+        Destroy(damageIndicator, indicatorScript != null ? indicatorScript.lifetime : 0f); // Indicator'ın yok olma süresi
     }
 
     public void TakeDamage(float damage)

@@ -49,10 +49,11 @@ public class StepByStepTutorial : MonoBehaviour
     public float questRewardDisplayTime = 4f;   
     public float questDisplayDelay = 4f;  
     private Coroutine questCoroutine;                // Coroutine referansı
+    private Coroutine blinkCoroutine;                // blink loop of the current step
     void Start()
     {
         lastMousePosition = Input.mousePosition;
-        StartCoroutine(ShowCurrentStep()); // İlk adımı göster
+        blinkCoroutine = StartCoroutine(ShowCurrentStep()); // İlk adımı göster
     }
         
     void Update()
@@ -80,9 +81,9 @@ public class StepByStepTutorial : MonoBehaviour
 
     /// <summary>
     /// Passes only after at least 100 pixels of travel within 30 degrees of horizontal, counted
-    /// from the last accepted position. The baseline moves only on success, so 60 then 50 pixels to
-    /// the right add up to 110 and pass. A 150 pixel vertical move fails and leaves the baseline
-    /// where it was.
+    /// from where the step started. The baseline moves only then and on success, so 60 then 50
+    /// pixels to the right add up to 110 and pass. A 150 pixel vertical move fails and leaves the
+    /// baseline where it was.
     /// </summary>
     bool MouseMoved()
     {
@@ -117,6 +118,7 @@ public class StepByStepTutorial : MonoBehaviour
     {
 
         isBlinking = true;
+        lastMousePosition = Input.mousePosition; // A swipe counts from where the step starts
         Image icon = tutorialSteps[currentStep].icon; // Aktif adımın ikonu
         // Açıklama metnini ayarla
         if (descriptionText != null)
@@ -163,9 +165,8 @@ public class StepByStepTutorial : MonoBehaviour
 
     void CompleteStep()
     {
-        // Ends the blink loop of the finished step, and also any reward pop-up timer still
-        // running.
-        StopAllCoroutines();
+        // Ends the blink loop of the finished step; a reward pop-up timer still running goes on.
+        StopCoroutine(blinkCoroutine);
 
         // İlgili tuşa basıldı
         tutorialSteps[currentStep].icon.color = Color.green; // Aktif adımın ikonunu yeşil yap
@@ -181,7 +182,7 @@ public class StepByStepTutorial : MonoBehaviour
         currentStep++;
         if (currentStep < tutorialSteps.Count)
         {
-            StartCoroutine(ShowCurrentStep()); // Sonraki adımı göster
+            blinkCoroutine = StartCoroutine(ShowCurrentStep()); // Sonraki adımı göster
         }
         else
         {

@@ -103,7 +103,7 @@ public class VampireCharGenerator : MonoBehaviour, ICharacterGenerator
 
     /// <summary>
     /// Hips are scaled before the legs, so leg and foot scales are set on children of an already
-    /// scaled hip.
+    /// scaled hip; the foot values are divided by the hip size so the foot keeps its own size.
     /// </summary>
     private void OnValidate()
     {
@@ -116,10 +116,11 @@ public class VampireCharGenerator : MonoBehaviour, ICharacterGenerator
 
         Transform rightLeg = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:RightUpLeg/mixamorig:RightLeg");
         Transform leftLeg = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:LeftUpLeg/mixamorig:LeftLeg");
-        Transform leftFoot = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:LeftUpLeg/mixamorig:LeftLeg/mixamorig:LeftFoot/mixamorig:LeftToeBase");
-        Transform rightFoot = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:RightUpLeg/mixamorig:RightLeg/mixamorig:RightFoot/mixamorig:RightToeBase");
+        Transform leftFoot = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:LeftUpLeg/mixamorig:LeftLeg/mixamorig:LeftFoot");
+        Transform rightFoot = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:RightUpLeg/mixamorig:RightLeg/mixamorig:RightFoot");
 
         Transform spine = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:Spine");
+        Transform spine1 = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1");
         Transform head = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1/mixamorig:Spine2/mixamorig:Neck/mixamorig:Head");
         Transform neck = FindSkeletonPart("Geometry/VampireBody/mixamorig:Hips/mixamorig:Spine/mixamorig:Spine1/mixamorig:Spine2/mixamorig:Neck");
         // The LeftUpLeg bone is stored as hipRight and RightUpLeg as hipLeft; both get the same
@@ -133,10 +134,11 @@ public class VampireCharGenerator : MonoBehaviour, ICharacterGenerator
         UpdateLimbSize(leftArm, leftHand, armSizeX, armSizeY, armSizeZ, handX, handY, handZ);
         UpdateLimbSize(rightArm, rightHand, armSizeX, armSizeY, armSizeZ, handX, handY, handZ);
 
-        UpdateLimbSize(leftLeg, leftFoot, legSizeX, legSizeY, legSizeZ, footX, footY, footZ);
-        UpdateLimbSize(rightLeg, rightFoot, legSizeX, legSizeY, legSizeZ, footX, footY, footZ);
+        UpdateLimbSize(leftLeg, leftFoot, legSizeX, legSizeY, legSizeZ, footX / hipSizeXYZ, footY / hipSizeXYZ, footZ / hipSizeXYZ);
+        UpdateLimbSize(rightLeg, rightFoot, legSizeX, legSizeY, legSizeZ, footX / hipSizeXYZ, footY / hipSizeXYZ, footZ / hipSizeXYZ);
 
         UpdateSpineSize(spine, spineBellySize);
+        UpdateSpineSize(spine1, 1f / spineBellySize); // chest, arms and head keep their own size
         UpdateSpineSize(head, headSize);
         UpdateSpineSize(neck, neckSize);
         // This runs after neck scaling and overwrites the neck's local Y with neckY, so neckY must

@@ -225,12 +225,11 @@ public class GoatSceneTests
         Assert.Equal("Press Space to jump.", Text("TutorialText"));
         Assert.True(Obj("RewardPanel").activeSelf);
         Assert.Equal("You found a torch!", Text("RewardText"));
-        Host.Run(4.1f);
-        Assert.False(Obj("RewardPanel").activeSelf);
-        Key(KeyCode.Space);
+        Key(KeyCode.Space); // within the reward's 4 s
         Assert.False(Obj("TutorialPanel").activeSelf);
         Assert.Equal("Find the mushroom.", Text("QuestText"));
-        Host.Run(4f);
+        Host.Run(4.1f);
+        Assert.False(Obj("RewardPanel").activeSelf);
         Assert.Equal("Find the hat.", Text("QuestText"));
         Click("NextQuestButton");
         Assert.Equal("Find the ring.", Text("QuestText"));

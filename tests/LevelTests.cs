@@ -20,6 +20,8 @@ public class LevelTests
         Assert.Equal(100f, slider.maxValue);
         Assert.Equal(100f, slider.value);
         player.GetComponent<PlayerHealth>().TakeDamage(100f);
+        Assert.False(Obj("DeathPanel").activeSelf); // not before the death animation
+        Host.Run(2.6f);
         Assert.True(Obj("DeathPanel").activeSelf);
     }
 
@@ -89,7 +91,7 @@ public class LevelTests
         Assert.False(input.jump);
         Assert.False(player.GetComponent<CharacterController>().enabled);
         Assert.True(player.GetComponent<Animator>().GetBool("Die"));
-        Obj("DeathPanel").SetActive(false);
+        Assert.False(Obj("DeathPanel").activeSelf);
         Host.Run(2.6f);
         Assert.True(Obj("DeathPanel").activeSelf);
     }
@@ -137,6 +139,8 @@ public class LevelTests
         Assert.Equal(100f, Get<Slider>("HealthSlider").maxValue);
         Assert.Equal(100f, Get<Slider>("HealthSlider").value);
         Get<PlayerHealth>("Player").TakeDamage(100f);
+        Assert.False(Obj("DeathPanel").activeSelf);
+        Host.Run(2.6f);
         Assert.True(Obj("DeathPanel").activeSelf);
     }
 }

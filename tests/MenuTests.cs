@@ -106,7 +106,10 @@ public class MenuTests
         Get<Slider>("ArmSizeX").value = 0.8f;
         Get<Slider>("ArmSizeY").value = 0.9f;
         Get<Slider>("HipSize").value = 0.9f;
+        Get<Slider>("SpineBellySize").value = 0.8f;
         Click("ApplyButton");
+        Assert.Equal(0.8f, Obj("mixamorig:Spine").transform.localScale.x);
+        Assert.Equal(1f, Obj("mixamorig:Spine").transform.localScale.x * Obj("mixamorig:Spine1").transform.localScale.x, 4); // the chest keeps its size
         Assert.Equal("(0.80, 0.90, 1.00)", Obj("mixamorig:LeftArm").transform.localScale.ToString());
         Vector3 hand = Obj("mixamorig:LeftHand").transform.localScale;
         Assert.Equal(1f, hand.x * 0.8f, 4);
@@ -124,7 +127,9 @@ public class MenuTests
         generator.legSizeY = 0.8f;
         generator.hipSizeXYZ = 0.9f;
         generator.neckSize = 0.85f;
+        generator.spineBellySize = 0.8f;
         Obj("Body(Clone)").SendMessage("OnValidate");
+        Assert.Equal(1.25f, Obj("mixamorig:Spine1").transform.localScale.x, 4);
         Assert.Equal(1.2f, Get<CharacterController>("Body(Clone)").center.y, 4);
         Assert.Equal(0.8f, Obj("mixamorig:LeftLeg").transform.localScale.y, 4);
         Assert.Equal(0.9f, Obj("mixamorig:LeftUpLeg").transform.localScale.x, 4);

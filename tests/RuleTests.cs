@@ -118,12 +118,13 @@ public class RuleTests
     [Theory]
     [InlineData(4, true, 6, 3)]
     [InlineData(12, true, 0, 1)]
-    [InlineData(14, false, 0, 0)]
-    public void UseItemDrawsAcrossSlots(int amount, bool done, int first, int second)
+    [InlineData(14, false, 10, 3)]
+    public void UseItemDrawsAcrossSlotsAndEmptiesUsedUpOnes(int amount, bool done, int first, int second)
     {
         SCInventory2 inventory = NewInventory(2, "Mushroom", 10, 3);
         Assert.Equal(done, inventory.UseItemSC(NewItem("Mushroom"), amount));
         Assert.Equal(new[] { first, second }, inventory.slotDataList2.Select(s => s.itemCount));
+        Assert.All(inventory.slotDataList2, s => Assert.Equal(s.itemCount > 0, s.item != null));
     }
 
     [Theory]

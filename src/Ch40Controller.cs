@@ -342,12 +342,9 @@ public class Ch40Controller : MonoBehaviour
 
         isRespawning = false; // Respawn ��lemi tamamland�
     }
-    /// <summary>
-    /// The parameter name hides the class name inside this method only.
-    /// </summary>
-    public void SetPlayer(Transform Ch40Controller)
+    public void SetPlayer(Transform player)
     {
-        playerGoat = Ch40Controller;
+        playerGoat = player;
         bool isSpider = GetComponent<SpiderScript>() != null;
     }
     public void IncreaseHealth(float Healthvalue)
@@ -556,11 +553,11 @@ public class Ch40Controller : MonoBehaviour
         }
     }
 
-    internal void TakeDamageCharacter(float spiderDamage)
+    internal void TakeDamageCharacter(float damage)
     {
         // Flat armour subtraction: 100 damage with defense 7 deals 93, and damage at or below
         // defense deals 0.
-        float actualDamage = Mathf.Max(0, spiderDamage - this.defense);
+        float actualDamage = Mathf.Max(0, damage - this.defense);
         actualDamage = Mathf.Max(0, actualDamage);
         currentHealth -= actualDamage;
 

@@ -29,7 +29,7 @@ public class AdjustTimeScale : MonoBehaviour
 
             if (textMesh != null)
             {
-                textMesh.text = $"Time Scale : " + System.Math.Round(Time.timeScale, 2); // Formatlı metin
+                textMesh.text = "Time Scale : " + System.Math.Round(Time.timeScale, 2); // Formatlı metin
             }
 
         }
@@ -43,7 +43,7 @@ public class AdjustTimeScale : MonoBehaviour
 
             if (textMesh != null)
             {
-                textMesh.text = $"Time Scale : " + System.Math.Round(Time.timeScale, 2);
+                textMesh.text = "Time Scale : " + System.Math.Round(Time.timeScale, 2);
             }
         }
 

@@ -345,7 +345,6 @@ public class Ch40Controller : MonoBehaviour
     public void SetPlayer(Transform player)
     {
         playerGoat = player;
-        bool isSpider = GetComponent<SpiderScript>() != null;
     }
     public void IncreaseHealth(float Healthvalue)
     {
@@ -512,8 +511,7 @@ public class Ch40Controller : MonoBehaviour
     {
         // Each call adds 500 to maxHealth with no upper limit, and the sum is cast to int.
         int health = 500;
-        int newHealth = 0;
-        newHealth = (int)this.maxHealth + health;
+        int newHealth = (int)this.maxHealth + health;
         Debug.Log("Yeni health puani: " + newHealth);
         this.maxHealth = newHealth;
         currentHealth = Mathf.Clamp(currentHealth, 0, maxHealth);
@@ -558,7 +556,6 @@ public class Ch40Controller : MonoBehaviour
         // Flat armour subtraction: 100 damage with defense 7 deals 93, and damage at or below
         // defense deals 0.
         float actualDamage = Mathf.Max(0, damage - this.defense);
-        actualDamage = Mathf.Max(0, actualDamage);
         currentHealth -= actualDamage;
 
         currentHealth = Mathf.Clamp(currentHealth, 0, maxHealth);
@@ -567,11 +564,8 @@ public class Ch40Controller : MonoBehaviour
 
         if (animator != null)
         {
-            if (animator != null)
-            {
-                animator.SetLayerWeight(animator.GetLayerIndex("TakeDamageLayer"), 1f);
-                animator.SetTrigger("TakeDamage");
-            }
+            animator.SetLayerWeight(animator.GetLayerIndex("TakeDamageLayer"), 1f);
+            animator.SetTrigger("TakeDamage");
 
             // Half a second after the hit the outHit flag is set so the animator can leave the hit
             // reaction.

@@ -119,7 +119,6 @@ public class MutantController : MonoBehaviour
 
     void MoveTowardsPlayer(float speed)
     {
-        Vector3 direction = (playerTransform.position - transform.position).normalized;
         // MoveTowards never overshoots the target. At walkSpeed 4 and 60 fps the mutant moves
         // about 0.067 m per frame.
         Vector3 newPosition = Vector3.MoveTowards(transform.position, playerTransform.position, speed * Time.deltaTime);
